@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Only holds references for arms and enemy animators.
+/// </summary>
+public class AttackEnemy : MonoBehaviour
+{
+    Enemy Enemy;
+
+    public Animator ArmsAnimations;
+    AnimatorClipInfo[] m_CurrentClipInfo;
+
+    Animator EnemyAnimator;
+}
