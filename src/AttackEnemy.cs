@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class AttackEnemy : MonoBehaviour
 {
-    Enemy Enemy;
+    EnemyZombie Enemy;
 
     public Animator ArmsAnimations;
     AnimatorClipInfo[] m_CurrentClipInfo;
