@@ -27,15 +27,12 @@ public class DoorHouse : MonoBehaviour
 
     public void OpenCloseDoor()
     {
-        // GetKeyDown fires once per press, but GetButton stays true while held, so holding "R"
-        // flips the door on every trigger step.
-        if (Input.GetKeyDown(KeyCode.E) || Input.GetButton("R"))
+        // Both fire once per press, so a held key or button flips the door only once.
+        if (Input.GetKeyDown(KeyCode.E) || Input.GetButtonDown("R"))
         {
             if (!IsClosed)
             {
-                // A Quaternion with all four parts zero is not a unit rotation; Unity treats the
-                // result as the identity only by normalising.
-                Door.transform.rotation = new Quaternion(0, 0, 0, 0);
+                Door.transform.rotation = Quaternion.identity;
                 IsClosed = true;
             }
             else

@@ -114,6 +114,7 @@ public class EnemyZombieAnimator : MonoBehaviour
     public void PlayerCannotMove(FirstPersonController firstPersonController)
     {
         firstPersonController.CanMove = false;
+        StartCoroutine(PlayerCanMove(firstPersonController));
     }
 
     public void Attack1()

@@ -165,9 +165,8 @@ public class EnemyZombieController : MonoBehaviour
             enemyAnimator.Walk();           
         }
         float distance = Vector3.Distance(transform.position, target.position);
-        // With the defaults (1.8 and 3) this range runs from 6.8 down to 3 and is empty. PREPARED
-        // is only reachable when jumpDistance is at least attackDistance + 5.
-        if (distance >= attackDistance + 5f && distance <= jumpDistance)
+        // With the defaults (1.8 and 3) the zombie leaps from between 3 and 6.8 units away.
+        if (distance <= attackDistance + 5f && distance >= jumpDistance)
         {
             enemyState = EnemyZombieState.PREPARED;
         }

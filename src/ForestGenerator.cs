@@ -17,8 +17,8 @@ public class ForestGenerator : MonoBehaviour
             for (int j = 0; j < forestSize; j += elementSpacing)
             {
 
-                // Only the first element's prefab is ever spawned.
-                Element curElement = elements[0];
+                // Each place takes one of the elements at random.
+                Element curElement = elements[Random.Range(0, elements.Length)];
 
                 Vector3 elementPosition = new Vector3(transform.position.x + i, transform.position.y, transform.position.z + j);
                 // Each tree starts higher the further it is along the grid (i + j), so the trees

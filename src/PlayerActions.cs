@@ -260,7 +260,7 @@ public class PlayerActions : MonoBehaviour
 
 		// Walk stays on while run is held but energy is recharging, because Run will not take over
 		// then.
-		bool running = (Input.GetMouseButtonDown(1) || Input.GetButton("Fire2")) && Player.IsRecharginEnergy;
+		bool running = (Input.GetMouseButtonDown(1) || Input.GetButton("Fire2")) && !Player.IsRecharginEnergy;
 		if (walking && !running)
 		{
 			m_Animator.SetBool("Walk", true);
