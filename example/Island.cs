@@ -366,7 +366,7 @@ public class Island
 
         Forest = Make("ForestGenerator", new Vector3(300, 0, 300)).AddComponent<ForestGenerator>();
         Forest.forestSize = 10;
-        Forest.elementSpacing = 5;
+        Forest.elementSpacing = 4;
         Forest.elements = new[] { "ForestTreeA", "ForestTreeB" }.Select(n =>
         {
             var prefab = Make(n, Vector3.zero);
@@ -407,7 +407,9 @@ public class Island
     {
         Zombie = Make("Zombie", new Vector3(-60, 1, -60), tag: "Enemy");
         Sound(Zombie);
-        Zombie.AddComponent<CharacterController>().enabled = false;
+        var zombieBody = Zombie.AddComponent<CharacterController>();
+        zombieBody.size = new Vector3(1, 2, 1);
+        zombieBody.enabled = false;
         Collide(Zombie, 3, 2, 3, true);
         Zombie.AddComponent<Animator>();
         Zombie.AddComponent<NavMeshAgent>();
