@@ -190,6 +190,7 @@ public class Island
         controller.size = new Vector3(1, 2, 1);
         var body = PlayerRoot.AddComponent<Rigidbody>();
         body.isKinematic = true;
+        body.useGravity = false;
         Controller = PlayerRoot.AddComponent<FirstPersonController>();
         Inventory = PlayerRoot.AddComponent<Inventory>();
         Building = PlayerRoot.AddComponent<BuildingSystem>();
@@ -313,6 +314,7 @@ public class Island
         Bottle = Pickup<BottleWater>("Bottle", "Bottle_A", new Vector3(6, 0.5f, 6), (r, p) => r.r1Btn = p);
         Meat = Pickup<Meat>("Meat", "Meat_B", new Vector3(9, 0.5f, 6), (r, p) => r.r1Btn = p);
         Log = Pickup<Rock>("Log", "Log_B", Vector3.zero, (r, p) => r.r1Btn = p);
+        Log.AddComponent<Rigidbody>();
         Log.isPrefab = true;
 
         Tree = ChoppableTree("Tree", new Vector3(-6, 2, 6));

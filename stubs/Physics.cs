@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's physics queries (UnityEngine): colliders are axis-aligned boxes
-// around their object; there is no simulation, only overlap, ray and CharacterController moves.
+// around their object; there is no simulation, only overlap, ray, CharacterController moves and
+// bodies falling onto the box below.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +23,25 @@ namespace UnityEngine
 
         internal bool Contains(Vector3 p) =>
             p.x > Min.x && p.x < Max.x && p.y > Min.y && p.y < Max.y && p.z > Min.z && p.z < Max.z;
+
+        /// <summary>Moving down to target, stops on the top of a solid box below; true if it did.</summary>
+        internal bool Land(ref Vector3 target)
+        {
+            float halfHeight = size.y / 2f, bottom = transform.position.y - halfHeight;
+            bool landed = false;
+            foreach (var c in Physics.Active().Where(c => !c.isTrigger && c.gameObject != gameObject))
+            {
+                bool under = Math.Abs(c.transform.position.x - target.x) < (c.size.x + size.x) / 2f &&
+                             Math.Abs(c.transform.position.z - target.z) < (c.size.z + size.z) / 2f;
+                float top = c.Max.y;
+                if (under && top <= bottom + 0.01f && top >= target.y - halfHeight)
+                {
+                    target.y = top + halfHeight;
+                    landed = true;
+                }
+            }
+            return landed;
+        }
     }
 
     public class CharacterController : Collider
@@ -31,21 +51,8 @@ namespace UnityEngine
         /// <summary>Moves by motion; a move downward stops on the top of a solid box below.</summary>
         public void Move(Vector3 motion)
         {
-            float halfHeight = size.y / 2f, bottom = transform.position.y - halfHeight;
             Vector3 target = transform.position + motion;
-            isGrounded = false;
-            if (motion.y <= 0f)
-                foreach (var c in Physics.Active().Where(c => !c.isTrigger && c.gameObject != gameObject))
-                {
-                    bool under = Math.Abs(c.transform.position.x - target.x) < (c.size.x + size.x) / 2f &&
-                                 Math.Abs(c.transform.position.z - target.z) < (c.size.z + size.z) / 2f;
-                    float top = c.Max.y;
-                    if (under && top <= bottom + 0.01f && top >= target.y - halfHeight)
-                    {
-                        target.y = top + halfHeight;
-                        isGrounded = true;
-                    }
-                }
+            isGrounded = motion.y <= 0f && Land(ref target);
             transform.position = target;
         }
     }
@@ -53,6 +60,19 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
+        public bool useGravity = true;
+
+        /// <summary>The host's physics step: a body that is not kinematic and uses gravity falls
+        /// until its collider box rests on a solid box below.</summary>
+        internal void Fall(float seconds)
+        {
+            var box = GetComponent<Collider>();
+            if (isKinematic || !useGravity || box == null)
+                return;
+            Vector3 target = transform.position + Vector3.down * 10f * seconds;
+            box.Land(ref target);
+            transform.position = target;
+        }
     }
 
     public struct Ray

@@ -67,7 +67,7 @@ public class CombatJobTests : IslandTest
     }
 
     [Fact]
-    public void AFelledTreeFallsAndLeavesItsLogs()
+    public void AFelledTreeFallsAndLeavesLogsThatCanBeTaken()
     {
         S.Tree.GetComponent<Tree>().Health = 10;
         PlacePlayer(-6, 4);
@@ -76,6 +76,10 @@ public class CombatJobTests : IslandTest
         Run(18);
         Assert.True(S.Tree == null);
         Assert.Equal(3, Named("Log(Clone)").Count);
+        HoldFor("D", 0.2f);
+        HoldFor("W", 0.2f);
+        HoldFor("E", 0.1f);
+        Assert.Equal(("Log_B", 3), (S.Slots[0].GetItemIcon().name, S.Slots[0].cantItem));
     }
 
     [Fact]
