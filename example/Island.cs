@@ -361,8 +361,8 @@ public class Island
         Leaves = Zone("LeavesZone", 60, true);
         Snow = Zone("SnowZone", 80, false);
 
-        UnderWater = Make("UnderWaterCol", new Vector3(100, 30, 100));
-        Collide(UnderWater, 20, 6, 20, true);
+        UnderWater = Make("UnderWaterCol", new Vector3(100, 16, 100));
+        Collide(UnderWater, 20, 32, 20, true);
         Sound(UnderWater, 5f);
         Sound(UnderWater);
 

@@ -108,25 +108,23 @@ public class WorldJobTests : IslandTest
     {
         var underwater = S.PlayerRoot.GetComponent<PlayerUnderwater>();
         var blur = S.MainCamera.GetComponent<BlurOptimized>();
-        Place(S.PlayerRoot, 100, 32, 100);
-        Host.Step();
+        PlacePlayer(100, 88);
+        Island.Hold("W");
+        Run(0.4f);
         Assert.True(underwater.isSwimng && S.Controller.m_Swimming);
         Assert.True(S.UnderWater.GetComponents<AudioSource>()[1].isPlaying);
-        Host.Step();
-        Assert.False(S.Bubbles.activeSelf || blur.enabled || RenderSettings.fog);
-        S.MainCamera.transform.localRotation = Quaternion.Euler(60, 0, 0);
-        Island.Hold("W");
-        Run(1);
-        Assert.True(S.PlayerRoot.transform.position.y < 31.2f);
         Assert.True(S.Bubbles.activeSelf && blur.enabled && RenderSettings.fog);
         Assert.True(S.UnderWater.GetComponent<AudioSource>().isPlaying);
-        S.MainCamera.transform.localRotation = Quaternion.Euler(-60, 0, 0);
-        Run(2);
+        S.MainCamera.transform.localRotation = Quaternion.Euler(-80, 0, 0);
+        Run(16);
         Assert.Equal(31.25f, S.PlayerRoot.transform.position.y, 3);
-        Island.Hold("W", false);
-        Place(S.PlayerRoot, 100, 32, 130);
-        Host.Step();
+        Assert.False(S.Bubbles.activeSelf || blur.enabled || RenderSettings.fog);
+        S.PlayerRoot.transform.rotation = Quaternion.Euler(0, 180, 0);
+        S.MainCamera.transform.localRotation = Quaternion.identity;
+        Run(4);
         Assert.False(underwater.isSwimng || RenderSettings.fog);
+        Run(3);
+        Assert.Equal(1f, S.PlayerRoot.transform.position.y, 3);
     }
 
     [Fact]
