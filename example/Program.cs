@@ -47,6 +47,16 @@ public static class Program
                 case "wait" when words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, Invariant, out var seconds):
                     Host.Run(seconds);
                     break;
+                case "use" when words.Length == 2 && int.TryParse(words[1], out var slot) && slot >= 0 && slot < island.Slots.Length:
+                    // As Unity's event system does, a click reaches a slot's button only while it is shown.
+                    if (island.Slots[slot].gameObject.activeInHierarchy)
+                        island.Slots[slot].UseSlotItem();
+                    else
+                        Console.WriteLine("the inventory is closed: no slot to click");
+                    break;
+                case "toggle":
+                    island.Toggle.isOn = !island.Toggle.isOn;
+                    break;
                 case "show":
                     Show(island);
                     break;
@@ -71,7 +81,7 @@ public static class Program
                           $"  inventory {OnOff(island.InventoryPanel)}  ring menu {OnOff(island.RingMenu)}  swimming {island.PlayerRoot.GetComponent<PlayerUnderwater>().isSwimng}");
         Console.WriteLine("slots: " + string.Join(" | ", island.Slots.Select(s => s.isUsed ? $"{s.GetItemIcon().name} x{s.cantItem}" : "-")));
         Console.WriteLine($"notification: {(island.Notification.activeInHierarchy ? island.GameManager.NotificationText.text : "-")}" +
-                          $"  state panel: {OnOff(island.StatesUI)}  damage overlay: {OnOff(island.Damage)}");
+                          $"  state panel: {OnOff(island.StatesUI)}  damage overlay: {OnOff(island.Damage)}  music {OnOff(island.Music)}");
         Vector3 here = island.PlayerRoot.transform.position;
         var near = Host.Objects.Where(o => o.transform.parent == null && o != island.PlayerRoot && o.activeInHierarchy && o.GetComponent<Collider>() != null)
             .Select(o => (o, d: Vector3.Distance(o.transform.position, here))).Where(n => n.d <= 12f && n.o.name != "TerrainIsland")
