@@ -448,13 +448,41 @@ public class Island
         var monsterAttack = NightMonster.AddComponent<NightMonsterAttack>();
         monsterAttack.NightMonsterAttackPoint = Make("AttackPoint", new Vector3(0, 0, 1.5f), NightMonster.transform);
         monsterAttack.PlayerLayer = -1;
+        var monsterLoop = NightMonster.AddComponent<IdleAttackLoop>();
+        monsterLoop.Attack = "Attack";
+        monsterLoop.IdleSeconds = 3f;
+        monsterLoop.AttackEvent = monsterAttack.AttackPlayer;
 
         LizardMan = Make("LizardMan", new Vector3(30, 1, -30));
         var lizardAnimations = LizardMan.AddComponent<Animator>();
+        LizardMan.AddComponent<IdleAttackLoop>().Attack = "Attack1";
         LizardCollision = Make("LizardManCollision", new Vector3(0, 0, 1), LizardMan.transform);
         Collide(LizardCollision, 1, 1, 1, true);
         var lizardAttack = LizardCollision.AddComponent<EnemyAttack>();
         lizardAttack.LizardManAnimations = lizardAnimations;
         lizardAttack.Damage = Damage;
+    }
+}
+
+/// <summary>
+/// An animation controller that plays by itself: Idle, then its attack clip, in turn, and calls the
+/// clip's event, if any, as the clip starts.
+/// </summary>
+public class IdleAttackLoop : MonoBehaviour
+{
+    public string Attack;
+    public float IdleSeconds = 1.5f, AttackSeconds = 1.5f;
+    public System.Action AttackEvent;
+    float attackAt;
+
+    void Start() => attackAt = Time.time + IdleSeconds;
+
+    void Update()
+    {
+        if (Time.time < attackAt)
+            return;
+        GetComponent<Animator>().Play(Attack, AttackSeconds);
+        AttackEvent?.Invoke();
+        attackAt += IdleSeconds + AttackSeconds;
     }
 }

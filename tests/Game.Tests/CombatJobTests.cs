@@ -168,13 +168,17 @@ public class CombatJobTests : IslandTest
     }
 
     [Fact]
-    public void TheNightMonstersAttackEventHurtsThePlayerAndSwingsHurtIt()
+    public void TheNightMonsterHurtsAPlayerInReachByItselfAndSwingsHurtIt()
     {
         var animations = S.NightMonster.GetComponent<NightMonsterAnimations>();
-        PlacePlayer(-30, 62);
+        PlacePlayer(-30, 70);
         animations.Moving();
         Assert.True(S.NightMonster.GetComponent<Animator>().GetBool("Moving"));
-        animations.Attack();
+        Run(3.1f);
+        Assert.Equal("Attack", S.NightMonster.GetComponent<Animator>().CurrentState);
+        Assert.Equal(100, S.Player.health);
+        PlacePlayer(-30, 62);
+        Run(4.5f);
         Assert.Equal(82, S.Player.health);
         Assert.True(S.Damage.activeSelf);
         PlacePlayer(-30, 62, 180);
@@ -189,8 +193,7 @@ public class CombatJobTests : IslandTest
         Host.Step();
         Assert.Equal(100, S.Player.health);
         PlacePlayer(0, 0);
-        Host.Step();
-        S.LizardMan.GetComponent<Animator>().Play("Attack1");
+        Run(1.5f);
         PlacePlayer(30, -28.5f);
         Host.Step();
         Assert.Equal(90, S.Player.health);
