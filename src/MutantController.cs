@@ -202,7 +202,7 @@ public class MutantController : MonoBehaviour
 
         AttackTime += Time.deltaTime;
         // When the timer expires, one Attack2 plays, the target is dropped and the agent stops.
-        // Chasing and attacking stay off for Attack2AnimationTime (2.7 s).
+        // Chasing, attacking and the agent stay off for Attack2AnimationTime (2.7 s).
         if (AttackTime > AttackTimeRatio)
         {
             AttackTime = 0;
@@ -292,6 +292,7 @@ public class MutantController : MonoBehaviour
         yield return new WaitForSeconds(MutantAnimations.Attack2AnimationTime);
         CanChase = true;
         CanAttack = true;
+        MutantMeshAgent.isStopped = false;
     }
     
     private IEnumerator StandUpComplete()

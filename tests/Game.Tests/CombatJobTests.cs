@@ -161,6 +161,10 @@ public class CombatJobTests : IslandTest
         Assert.True(S.Damage.activeSelf && S.Player.Hurt.isPlaying);
         Assert.True(animator.GetTrigger("Stand Up"));
         Assert.Equal(1f, animator.GetFloat("Movement"));
+        Vector3 struck = mutant.transform.position;
+        PlacePlayer(struck.x, struck.z + 5);
+        Run(3);
+        Assert.NotEqual(struck, mutant.transform.position);
         mutant.GetComponent<Mutant>().Health = 0;
         Host.Step();
         Assert.True(mutant.GetComponent<Mutant>().IsDead && animator.GetBool("Dead"));
