@@ -179,7 +179,7 @@ public class MutantController : MonoBehaviour
         {
             MutantState = MutantStates.ATTACK;
         }
-        else if (!IsStandUp)
+        else if (!IsStandUp && !IsLieDown)
         {
             MutantMeshAgent.SetDestination(GOTarget.transform.position);
         }
