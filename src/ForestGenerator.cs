@@ -23,7 +23,7 @@ public class ForestGenerator : MonoBehaviour
                 Vector3 elementPosition = new Vector3(transform.position.x + i, transform.position.y, transform.position.z + j);
                 // Each tree starts higher the further it is along the grid (i + j), so the trees
                 // fall in at staggered times.
-                Vector3 randomPosition = new Vector3(Random.Range(-15, 15), transform.position.y + j + i, Random.Range(-15, 15));
+                Vector3 randomPosition = new Vector3(Random.Range(-15, 15), j + i, Random.Range(-15, 15));
 
                 // Small tilt of 0 to 4 degrees on x and z, with a random heading.
                 Vector3 elementRotation = new Vector3(Random.Range(0, 5), Random.Range(0, 360), Random.Range(0, 5));
