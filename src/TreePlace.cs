@@ -24,12 +24,12 @@ public class TreePlace : MonoBehaviour
 
         if (!isPlaced)
         {
-            // Moves the parent tree down 2 units every physics step until the ray touches the
-            // terrain.
+            // Moves the parent tree down 2 units every physics step until the ray, as long as the
+            // step, touches the terrain.
             parentTransform.Translate(Vector3.down * 2);
 
             //Verifica se há colisão
-            if (Physics.Raycast(ray, out hit, 1f))
+            if (Physics.Raycast(ray, out hit, 2f))
             {
                 // Only an object named exactly "TerrainIsland" stops the descent.
                 if (hit.transform.name.Equals("TerrainIsland"))

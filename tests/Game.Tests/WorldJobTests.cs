@@ -89,6 +89,9 @@ public class WorldJobTests : IslandTest
         Run(1);
         Assert.Equal(heights, trees.Select(t => t.transform.position.y));
         Assert.Equal(9, Host.Objects.Count(o => o.name.StartsWith("ForestTree") && o.activeInHierarchy));
+        Object.Instantiate(S.Forest.gameObject, new Vector3(300, 1, 340), Quaternion.identity);
+        Run(1);
+        Assert.Equal(18, Host.Objects.Count(o => o.name.StartsWith("ForestTree") && o.activeInHierarchy));
     }
 
     [Fact]
