@@ -34,9 +34,8 @@ public class Meat : MonoBehaviour
     {
         if (!IsCooking)
         {
-            // Unlike the other items, "R" triggers on button release, while E still fires while
-            // held.
-            if (Input.GetKey(KeyCode.E) || Input.GetButtonUp("R"))
+            // As with the other items, held E or "R" triggers pickup on any trigger step.
+            if (Input.GetKey(KeyCode.E) || Input.GetButton("R"))
             {
                 Inventory.PickUpItem(this.gameObject);
                 // Runs even if PickUpItem added nothing, for example when the inventory is full.
