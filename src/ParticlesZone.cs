@@ -36,7 +36,11 @@ public class ParticlesZone : MonoBehaviour
         if (!other.tag.Contains("Player"))
             return;
         if (!CycleDayNightSC.isDay)
+        {
+            // Night falling while the player is inside turns the particles off.
+            OnTriggerExit(other);
             return;
+        }
 
         // Stay re-enables particles if day begins while the player is already inside.
         if (isLeaves && !leaves.activeInHierarchy)
