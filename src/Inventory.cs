@@ -105,7 +105,7 @@ public class Inventory : MonoBehaviour
     /// </summary>
     public int NumRocksAvailable()
     {
-        int num = 0;
+        int numRocks = 0;
 
         Transform slotWhitItem = slot
            .Where(x => x.GetComponent<Slot>().GetItemIcon().name.Equals("Rock_B"))
@@ -113,10 +113,10 @@ public class Inventory : MonoBehaviour
 
         if (slotWhitItem != null)
         {
-            num = slotWhitItem.GetComponent<Slot>().cantItem;
+            numRocks = slotWhitItem.GetComponent<Slot>().cantItem;
         }
 
-        return num;
+        return numRocks;
     }
 
     /// <summary>
@@ -124,7 +124,7 @@ public class Inventory : MonoBehaviour
     /// </summary>
     public int NumLogsAvailable()
     {
-        int num = 0;
+        int numLogs = 0;
 
         Transform slotWhitItem = slot
            .Where(x => x.GetComponent<Slot>().GetItemIcon().name.Equals("Log_B"))
@@ -132,9 +132,9 @@ public class Inventory : MonoBehaviour
 
         if (slotWhitItem != null)
         {
-            num = slotWhitItem.GetComponent<Slot>().cantItem;
+            numLogs = slotWhitItem.GetComponent<Slot>().cantItem;
         }
 
-        return num;
+        return numLogs;
     }
 }

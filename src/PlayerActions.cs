@@ -478,9 +478,9 @@ public class PlayerActions : MonoBehaviour
 			return;
 		PlaySwing();
 		// Every collider in range is hit, so one swing can strike several targets.
-		Collider[] HitObject = Physics.OverlapSphere(AttackPoint.position, AttackRange, (int)hitLayers);
+		Collider[] hitObjects = Physics.OverlapSphere(AttackPoint.position, AttackRange, hitLayers);
 
-		foreach (var hitObject in HitObject)
+		foreach (var hitObject in hitObjects)
 			switch (hitObject.transform.tag)
 			{
 				case "Tree":

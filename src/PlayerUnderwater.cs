@@ -58,7 +58,7 @@ public class PlayerUnderwater : MonoBehaviour
 
 		if (isSwimng)
 		{
-			this.Swimmg();
+			this.Swim();
 		}
 		
 	}
@@ -155,7 +155,7 @@ public class PlayerUnderwater : MonoBehaviour
 	    }
     }
     
-	private void Swimmg()
+	private void Swim()
 	{
 		float walkH = Input.GetAxis("Horizontal");
         float walkV = Input.GetAxis("Vertical");
