@@ -343,7 +343,7 @@ public class EnemyZombieController : MonoBehaviour
         Quaternion lookRotation = Quaternion.LookRotation(direction);
         // A factor of Time.deltaTime turns only a small share of the remaining angle each frame,
         // about 1/60 at 60 fps.
-        transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.deltaTime * 1f);
+        transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.deltaTime);
     }
 
     /// <summary>

@@ -64,7 +64,6 @@ public class NightMonsterAttack : MonoBehaviour
     private void OnDrawGizmos()
     {
         Gizmos.color = Color.red;
-        // Drawn with a fixed radius of 1, which matches Radius only while Radius is 1.
-        Gizmos.DrawWireSphere(NightMonsterAttackPoint.transform.position, 1f);
+        Gizmos.DrawWireSphere(NightMonsterAttackPoint.transform.position, Radius);
     }
 }

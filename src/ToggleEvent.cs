@@ -32,12 +32,11 @@ public class ToggleEvent : MonoBehaviour
     /// </summary>
     public void SwapToggle(bool value)
     {
-        bool _true = true;
         if (value == false)
         {
             toggleOff.Invoke();
         }
-        else if(value == _true)
+        else if(value)
         {
             toggleOn.Invoke();
         }
